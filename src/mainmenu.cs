@@ -190,6 +190,7 @@ public class mainmenu : MonoBehaviour
 		if (btn_name == "setting") {
 			GetComponent<AudioSource> ().PlayOneShot (Buttonaudiclip, 1.0f);
 			settingPanel.SetActive (true);
+			mainPanel.SetActive (false);
 		}
 		if (btn_name == "quitYes") {
 			GetComponent<AudioSource> ().PlayOneShot (Buttonaudiclip, 1.0f);
