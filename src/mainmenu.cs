@@ -91,7 +91,7 @@ public class mainmenu : MonoBehaviour
 			lockButton3.SetActive (false);
 		}
 		// Adds the saved total to the value set in the Inspector.
-		coins += PlayerPrefs.GetFloat ("TotalMoney");
+		coins += PlayerPrefs.GetInt ("coins");
 		ScoreText.text = coins.ToString ();
 		UnityEngine.Debug.Log ("score " + coins);
 		// Stored inverted: 0 or a missing key means sound on, 1 means off, so a fresh install

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -95,7 +94,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, string> values = File.Exists (file) ? File.ReadAllLines (file).Select (l => l.Split ('=', 2)).ToDictionary (p => p [0], p => p [1]) : new Dictionary<string, string> ();
 
 		public static int GetInt (string key, int defaultValue = 0) => values.TryGetValue (key, out var v) && int.TryParse (v, out var i) ? i : defaultValue;
-		public static float GetFloat (string key) => values.TryGetValue (key, out var v) && float.TryParse (v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : 0;
 
 		public static void SetInt (string key, int value)
 		{

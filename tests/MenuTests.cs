@@ -27,7 +27,7 @@ public class MenuTests
 	[Fact]
 	public void MenuOpens ()
 	{
-		Assert.Equal ("mainPanel playButtonTruck lockButton1 lockButton3 truck0 | coins 0 | sound off | levels 4", Screens (Run ("sound=1 Truck2=1 level=3")) [0]);
+		Assert.Equal ("mainPanel playButtonTruck lockButton1 lockButton3 truck0 | coins 1200 | sound off | levels 4", Screens (Run ("coins=1200 sound=1 Truck2=1 level=3")) [0]);
 		Assert.True (AudioListener.pause);
 		mainmenu.levleselect = true;
 		var screens = Screens (Run ("", "leveltime 90", "wait 2"));
