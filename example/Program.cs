@@ -13,20 +13,19 @@ public static class Program
 {
 	public static void Main ()
 	{
-		Application.LoadLevel (0);
+		Application.LoadLevel (0); // the menu's scene, from nothing
 		var menu = new GameObject ("menu").AddComponent<mainmenu> ();
 		menu.audio = menu.gameObject.AddComponent<AudioSource> ();
 		menu.Buttonaudiclip = new AudioClip ();
 		menu.soundONOff = new [] { new Sprite { name = "on" }, new Sprite { name = "off" } };
 		menu.TruckPrices.AddRange (new [] { 0, 500, 1000, 1500 });
 		var shown = new List<GameObject> ();
-		foreach (var name in "mainPanel TruckSelectionPanel LevelSelectionPanel quitPanel settingPanel notEnoughCoinsPanel LoadingScreenPanel playButtonTruck BuyButton lockButton1 lockButton2 lockButton3 Trucks".Split (' ')) {
+		foreach (var name in "mainPanel TruckSelectionPanel LevelSelectionPanel quitPanel settingPanel notEnoughCoinsPanel LoadingScreenPanel playButtonTruck BuyButton lockButton1 lockButton2 lockButton3".Split (' ')) {
 			shown.Add (new GameObject (name));
 			shown.Last ().SetActive (name.StartsWith ("play") || name.StartsWith ("lock"));
 			typeof (mainmenu).GetField (name).SetValue (menu, shown.Last ());
 		}
-		shown.Remove (menu.Trucks);
-		menu.Trucks.SetActive (true);
+		menu.Trucks = new GameObject ("Trucks");
 		for (int i = 0; i < 4; i++) {
 			shown.Add (new GameObject ("truck" + i));
 			shown.Last ().SetActive (i == 0);
