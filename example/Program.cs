@@ -20,16 +20,18 @@ public static class Program
 		menu.soundONOff = new [] { new Sprite { name = "on" }, new Sprite { name = "off" } };
 		menu.TruckPrices.AddRange (new [] { 0, 500, 1000, 1500 });
 		var shown = new List<GameObject> ();
-		foreach (var name in "mainPanel TruckSelectionPanel LevelSelectionPanel quitPanel settingPanel notEnoughCoinsPanel LoadingScreenPanel playButtonTruck BuyButton lockButton1 lockButton2 lockButton3".Split (' ')) {
+		GameObject Show (string name, bool active)
+		{
 			shown.Add (new GameObject (name));
-			shown.Last ().SetActive (name.StartsWith ("play") || name.StartsWith ("lock"));
-			typeof (mainmenu).GetField (name).SetValue (menu, shown.Last ());
+			shown.Last ().SetActive (active);
+			return shown.Last ();
+		}
+		foreach (var name in "mainPanel TruckSelectionPanel LevelSelectionPanel quitPanel settingPanel notEnoughCoinsPanel LoadingScreenPanel playButtonTruck BuyButton lockButton1 lockButton2 lockButton3".Split (' ')) {
+			typeof (mainmenu).GetField (name).SetValue (menu, Show (name, name.StartsWith ("play") || name.StartsWith ("lock")));
 		}
 		menu.Trucks = new GameObject ("Trucks");
 		for (int i = 0; i < 4; i++) {
-			shown.Add (new GameObject ("truck" + i));
-			shown.Last ().SetActive (i == 0);
-			shown.Last ().transform.SetParent (menu.Trucks.transform);
+			Show ("truck" + i, i == 0).transform.SetParent (menu.Trucks.transform);
 		}
 		menu.ScoreText = new GameObject ("ScoreText").AddComponent<Text> ();
 		menu.soundBtn = new GameObject ("soundBtn");
@@ -41,8 +43,9 @@ public static class Program
 		RCCCarControllerV2 car = null;
 		List<GameObject> truckWheels = null, trafficWheels = null;
 		List<GameObject> Wheels (MonoBehaviour behaviour) => behaviour.GetType ().GetFields ().Select (f => {
-			f.SetValue (behaviour, new GameObject (f.Name));
-			return (GameObject)f.GetValue (behaviour);
+			var wheel = new GameObject (f.Name);
+			f.SetValue (behaviour, wheel);
+			return wheel;
 		}).ToList ();
 		string Angles (List<GameObject> wheels) => string.Join (" ", wheels.Select (w => w.transform.localEulerAngles.x));
 		void Print () => Console.WriteLine (car != null ? "truck " + Angles (truckWheels) + " | traffic " + Angles (trafficWheels)
@@ -54,13 +57,14 @@ public static class Program
 			var words = line.Split (' ', 2);
 			var method = Engine.objects.Contains (menu.gameObject) ? typeof (mainmenu).GetMethod (words [0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) : null;
 			try {
-				if (method?.GetParameters ().Length == words.Length - 1) {
+				var parameters = method?.GetParameters ();
+				if (parameters?.Length == words.Length - 1) {
 					// A hidden button can't be clicked: only the play button that shows chooses a truck.
 					if (method.Name == "Truckselection" && !menu.playButtonTruck.activeSelf) {
 						Console.WriteLine ("the play button is hidden: this truck is not owned");
 						continue;
 					}
-					method.Invoke (menu, method.GetParameters ().Select (p => Convert.ChangeType (words [1], p.ParameterType, CultureInfo.InvariantCulture)).ToArray ());
+					method.Invoke (menu, parameters.Select (p => Convert.ChangeType (words [1], p.ParameterType, CultureInfo.InvariantCulture)).ToArray ());
 				} else if (line == "Escape") {
 					Input.keyDown = KeyCode.Escape;
 				} else if (words [0] == "wait" && words.Length == 2) {

@@ -42,8 +42,9 @@ namespace UnityEngine
 
 		public T AddComponent<T> () where T : Component, new ()
 		{
-			components.Add (new T { gameObject = this });
-			return (T)components.Last ();
+			var component = new T { gameObject = this };
+			components.Add (component);
+			return component;
 		}
 	}
 
