@@ -195,6 +195,8 @@ public class mainmenu : MonoBehaviour
 		if (btn_name == "quitYes") {
 			GetComponent<AudioSource> ().PlayOneShot (Buttonaudiclip, 1.0f);
 
+			// Kill skips the save that a normal quit makes.
+			PlayerPrefs.Save ();
 			Process.GetCurrentProcess ().Kill ();
 
 		}

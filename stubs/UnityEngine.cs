@@ -108,7 +108,7 @@ namespace UnityEngine
 			Save ();
 		}
 
-		static void Save () => File.WriteAllLines (file, values.Select (p => p.Key + "=" + p.Value));
+		public static void Save () => File.WriteAllLines (file, values.Select (p => p.Key + "=" + p.Value));
 	}
 
 	public static class Debug
