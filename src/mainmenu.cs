@@ -96,7 +96,7 @@ public class mainmenu : MonoBehaviour
 		UnityEngine.Debug.Log ("score " + coins);
 		// Stored inverted: 0 or a missing key means sound on, 1 means off, so a fresh install
 		// starts with sound.
-		isSound = PlayerPrefs.GetInt ("sound", 0) == 0 ? true : false;
+		isSound = PlayerPrefs.GetInt ("sound", 0) == 0;
 		if (isSound == true) {
 			soundBtn.GetComponent<Image> ().sprite = soundONOff [0];
 		} else {
@@ -266,7 +266,7 @@ public class mainmenu : MonoBehaviour
 				soundBtn.GetComponent<Image> ().sprite = soundONOff [1];
 				print ("sound off");
 			}
-			AudioListener.pause =! isSound; 
+			AudioListener.pause = !isSound; 
 
 		}
 	}
