@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Each job, typed to the example as a player would.
+// Each use of the menu and the wheels, typed to the example as a player would.
 public class MenuTests
 {
 	// Starts from the saved ints "key=value ..." alone, feeds the lines to Main and returns its output.
